@@ -1,0 +1,3 @@
+namespace CloudDAL.Adapter54.FactoryClasses
+{
+}
