@@ -77,14 +77,12 @@ namespace CloudDAL.Adapter54.Tools
                     RecurrencePattern recPattern = new RecurrencePattern(diversion.RecurrenceRule.TrimEnd(new char[] { ';' }));
                     CalendarEvent calevent = new CalendarEvent()
                     {
-                        DtStart = new CalDateTime(diversion.DateTimeFrom),
-                        DtEnd = new CalDateTime(diversion.DateTimeTo),
-                        IsAllDay = diversion.AllDay,
+                        DtStart = new CalDateTime(diversion.DateTimeFrom, !diversion.AllDay),
+                        DtEnd = new CalDateTime(diversion.AllDay && diversion.DateTimeTo.Date == diversion.DateTimeFrom.Date ? diversion.DateTimeFrom.AddDays(1) : diversion.DateTimeTo, !diversion.AllDay),
                         RecurrenceRules = new List<RecurrencePattern>() { recPattern }
                     };
                     if (diversion.RecurrenceExDate != null)
                     {
-                        var p = new PeriodList();
                         string[] dateTexts = diversion.RecurrenceExDate.Split(new char[] { ',' });
                         foreach (string dateText in dateTexts)
                         {
@@ -95,25 +93,23 @@ namespace CloudDAL.Adapter54.Tools
                             sb.Insert(16, ':');
 
                             var date = DateTimeOffset.ParseExact(sb.ToString(), "yyyy-MM-dd'T'HH:mm:ss'Z'", CultureInfo.InvariantCulture);
-                            Period period = new Period(
+                            calevent.ExceptionDates.Add(
                                 new CalDateTime(
-                                    TimeZoneInfo.ConvertTimeFromUtc(date.DateTime, TimeZoneInfo.Local)
+                                    DateTime.SpecifyKind(TimeZoneInfo.ConvertTimeFromUtc(date.DateTime, TimeZoneInfo.Local), DateTimeKind.Unspecified)
                                 )
                             );
-                            p.Add(period);
                         }
-                        calevent.ExceptionDates.Add(p);
                     }
                     Ical.Net.Calendar calendar = new Ical.Net.Calendar();
                     calendar.Events.Add(calevent);
-                    CalDateTime start = new CalDateTime(DateTime.Now);
-                    CalDateTime end = new CalDateTime(DateTime.Now.AddDays(1).Date);
+                    CalDateTime start = CalDateTime.Now;
+                    CalDateTime end = CalDateTime.Today.AddDays(1);
 
-                    foreach (Occurrence occurrence in calendar.GetOccurrences(start, end))
+                    foreach (Occurrence occurrence in calendar.GetOccurrences(start).TakeWhileBefore(end))
                     {
                         DiversionEntity next = diversion.CloneObject();
                         next.DateTimeFrom = occurrence.Period.StartTime.Value;
-                        next.DateTimeTo = occurrence.Period.EndTime.Value;
+                        next.DateTimeTo = occurrence.Period.EffectiveEndTime.Value;
                         diversions.Add(next);
                     }
                 }
