@@ -6,6 +6,8 @@ namespace CloudDAL.Adapter54.Tools.Tests
 {
     public class FunctionsTests
     {
+        private class Account { public string Name { get; protected set; } }
+
         [Fact]
         public void GetsDomainOnlyFromAddressWithOneAt()
         {
@@ -32,6 +34,9 @@ namespace CloudDAL.Adapter54.Tools.Tests
             Assert.Equal("pbx9", server.Name);
             Assert.True(server.Active);
             Assert.Equal("127.0.0.1", server.Ipaddress);
+            var account = new Account();
+            new { Name = "pbx9" }.CopyProperties(account);
+            Assert.Equal("pbx9", account.Name);
             Assert.Throws<Exception>(() => ((object)null).CopyProperties(server));
         }
     }

@@ -62,7 +62,7 @@ namespace CloudDAL.Adapter54.Tools
                 {
                     continue;
                 }
-                if ((targetProperty.GetSetMethod().Attributes & MethodAttributes.Static) != 0)
+                if ((targetProperty.GetSetMethod(true).Attributes & MethodAttributes.Static) != 0)
                 {
                     continue;
                 }
