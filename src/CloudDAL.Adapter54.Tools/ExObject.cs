@@ -3,9 +3,7 @@ using System.Linq;
 
 namespace CloudDAL.Adapter54.Tools
 {
-    using System;
     using System.Reflection;
-    using System.Linq;
 
     public static class ExObject
     {

@@ -9,7 +9,6 @@ namespace CloudDAL.Adapter54.Tools
     using CloudDAL.Adapter54.Linq;
     using SD.LLBLGen.Pro.LinqSupportClasses;
     using SD.LLBLGen.Pro.ORMSupportClasses;
-    using System.Linq;
 
     public class Reason
     {

@@ -10,7 +10,6 @@ namespace CloudDAL.Adapter54.Tools
     using CloudDAL.Adapter54.Linq;
     using SD.LLBLGen.Pro.LinqSupportClasses;
     using SD.LLBLGen.Pro.ORMSupportClasses;
-    using System.Linq;
 
     public static class Settings
     {
