@@ -11,12 +11,10 @@ namespace CloudDAL.Adapter54.Tools
         {
             using (var adapter = new DataAccessAdapter())
             {
-                var result = (from u in new LinqMetaData(adapter).CallCenterAgent
-                              where u.Contact == "user/"+ UserWithDomain
-                              select u)
-                              .FirstOrDefault();
-
-                return result;
+                return (from u in new LinqMetaData(adapter).CallCenterAgent
+                        where u.Contact == "user/"+ UserWithDomain
+                        select u)
+                        .FirstOrDefault();
             }
         }
     }

@@ -13,22 +13,18 @@ namespace CloudDAL.Adapter54.Tools
         {
             using (var adapter = new DataAccessAdapter())
             {
-                var result = (from u in new LinqMetaData(adapter).Server
-                              where u.Active == true
-                              select u.Ipaddress).ToList();
-
-                return result;
+                return (from u in new LinqMetaData(adapter).Server
+                        where u.Active == true
+                        select u.Ipaddress).ToList();
             }
         }
         public static ServerEntity Get(string Hostname) 
         {
             using (var adapter = new DataAccessAdapter())
             {
-                var result = (from u in new LinqMetaData(adapter).Server
-                              where u.Name.ToLower() == Hostname.ToLower()
-                              select u).FirstOrDefault();
-
-                return result;
+                return (from u in new LinqMetaData(adapter).Server
+                        where u.Name.ToLower() == Hostname.ToLower()
+                        select u).FirstOrDefault();
             }
         }
     }
